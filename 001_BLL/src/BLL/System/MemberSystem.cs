@@ -1,0 +1,34 @@
+using Common.Entities;
+
+namespace BLL.System
+{
+    public class MemberSystem
+    {
+        public bool Validate(string userName, string password)
+        {
+            return new DAL.Accessor.MemberAccessor().Validate(userName, password);
+        }
+
+        public MemberData GetModel(string userName)
+        {
+            return new DAL.Accessor.MemberAccessor().GetModel(userName);
+        }
+
+        public void Add(MemberData memberData)
+        {            
+            DAL.Accessor.MemberAccessor ma = new DAL.Accessor.MemberAccessor();
+            ma.Add(memberData);
+        }
+
+        public void Update(MemberData memberData)
+        {
+            DAL.Accessor.MemberAccessor ma = new DAL.Accessor.MemberAccessor();
+            ma.UpdateMember(memberData); 
+        }
+
+        public int GetMemberNum()
+        {
+            return new DAL.Accessor.MemberAccessor().GetMemberNum();
+        }
+    }
+}

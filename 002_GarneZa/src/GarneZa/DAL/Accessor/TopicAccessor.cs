@@ -1,0 +1,39 @@
+using System.Data.SqlClient;
+using System.Data;
+using Common;
+using Common.Entities;
+
+namespace DAL.Accessor
+{
+    public class TopicAccessor
+    {
+        /// <summary>
+        /// 显示总数
+        /// </summary>
+        /// <returns></returns>
+        public int GetTopicNum()
+        {
+            using (SqlConnection conn = new SqlConnection())
+            {
+                conn.ConnectionString = SqlHelper.ConnectionStringLocalTransaction;
+                int n = int.Parse(SqlHelper.ExecuteScalar(conn,CommandType.StoredProcedure, "Topic_GetCount").ToString());
+                 return n;
+            }
+        }
+        /// <summary>
+        /// 显示列表
+        /// </summary>
+        /// <returns></returns>
+        public SqlDataReader GetList()
+        {
+            SqlDataReader reader;
+            using (SqlConnection conn = new SqlConnection())
+            {
+                conn.ConnectionString = SqlHelper.ConnectionStringLocalTransaction;
+                reader = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "Topic_GetList");
+              
+            }
+            return reader;
+        }
+    }
+}
