@@ -1,0 +1,24 @@
+#!/usr/bin/env bash
+# Starts what the back end needs on this machine: MariaDB with the News database (db/schema.sql loaded
+# when the database isn't there yet) and the SQL Server stand-in (stubs/SqlServer). Safe to run twice.
+set -euo pipefail
+cd "$(dirname "$0")"
+mkdir -p logs
+listening() { (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null; }
+
+if ! mariadb-admin ping >/dev/null 2>&1; then
+    service mariadb start
+fi
+if ! mariadb -e "USE News" 2>/dev/null; then
+    mariadb -e "CREATE DATABASE News CHARACTER SET utf8mb4;
+        CREATE USER IF NOT EXISTS 'news'@'localhost' IDENTIFIED BY 'news';
+        GRANT ALL ON News.* TO 'news'@'localhost';"
+    mariadb News < db/schema.sql || { mariadb -e "DROP DATABASE News"; exit 1; }
+fi
+
+if ! listening 1433; then
+    dotnet build stubs/SqlServer -c Release -o stubs/SqlServer/bin/out
+    nohup dotnet stubs/SqlServer/bin/out/SqlServer.dll "Server=localhost;Database=News;User ID=news;Password=news" > logs/sqlserver.log 2>&1 &
+    for i in $(seq 100); do listening 1433 && break; sleep 0.2; done
+    listening 1433 || { cat logs/sqlserver.log; exit 1; }
+fi
