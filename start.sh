@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Starts what the back end needs on this machine: MariaDB with the News database (db/schema.sql loaded
-# when the database isn't there yet) and the SQL Server stand-in (stubs/SqlServer). Safe to run twice.
+# when the database isn't there yet), the SQL Server stand-in (stubs/SqlServer), and the example site
+# (the library built into example/bin, served by Apache with mod_mono on 127.0.0.1:8080). Safe to run twice.
 set -euo pipefail
 cd "$(dirname "$0")"
 mkdir -p logs
@@ -21,4 +22,17 @@ if ! listening 1433; then
     nohup dotnet stubs/SqlServer/bin/out/SqlServer.dll "Server=localhost;Database=News;User ID=news;Password=news" > logs/sqlserver.log 2>&1 &
     for i in $(seq 100); do listening 1433 && break; sleep 0.2; done
     listening 1433 || { cat logs/sqlserver.log; exit 1; }
+fi
+
+dotnet build BackEnd.csproj -o example/bin
+# Apache and mod-mono-server run as www-data: they read the checkout and write example/upload
+mkdir -p example/upload
+chown www-data: example/upload
+chmod -R o+rX example
+dir=$PWD
+while [ "$dir" != / ]; do chmod o+x "$dir"; dir=$(dirname "$dir"); done
+if ! listening 8080; then
+    EXAMPLE=$PWD/example LOGS=$PWD/logs apache2 -f "$PWD/example/apache.conf" -k start
+    for i in $(seq 50); do listening 8080 && break; sleep 0.2; done
+    listening 8080 || { cat logs/apache-error.log; exit 1; }
 fi
