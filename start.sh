@@ -25,14 +25,16 @@ if ! listening 1433; then
 fi
 
 dotnet build BackEnd.csproj -o example/bin
-# Apache and mod-mono-server run as www-data: they read the checkout and write example/upload
-mkdir -p example/upload
-chown www-data: example/upload
-chmod -R o+rX example
-dir=$PWD
-while [ "$dir" != / ]; do chmod o+x "$dir"; dir=$(dirname "$dir"); done
 if ! listening 8080; then
+    # Apache and mod-mono-server run as www-data: they read the checkout and write example/upload
+    mkdir -p example/upload
+    chown www-data: example/upload
+    chmod -R o+rX example
+    dir=$PWD
+    while [ "$dir" != / ]; do chmod o+x "$dir"; dir=$(dirname "$dir"); done
     EXAMPLE=$PWD/example LOGS=$PWD/logs apache2 -f "$PWD/example/apache.conf" -k start
-    for i in $(seq 50); do listening 8080 && break; sleep 0.2; done
-    listening 8080 || { cat logs/apache-error.log; exit 1; }
 fi
+# Waits for the page: the first request compiles it, and the site restarts after the library changed
+page_answers() { (exec 3<>/dev/tcp/127.0.0.1/8080 && printf 'GET / HTTP/1.0\r\nHost: 127.0.0.1\r\n\r\n' >&3 && head -1 <&3 | grep -q ' 200 ') 2>/dev/null; }
+for i in $(seq 100); do page_answers && break; sleep 0.3; done
+page_answers || { tail -20 logs/apache-error.log; exit 1; }
