@@ -148,12 +148,13 @@ class TdsSession
     byte[] Rpc(byte[] data)
     {
         BinaryReader r = new BinaryReader(new MemoryStream(data));
-        r.BaseStream.Position = r.ReadInt32();   // ALL_HEADERS: its first 4 bytes are its own total length
-        string procedure = Encoding.Unicode.GetString(r.ReadBytes(r.ReadUInt16() * 2));
-        r.ReadUInt16();   // option flags
+        string procedure = "";
         List<Parameter> parameters = new List<Parameter>();
         try
         {
+            r.BaseStream.Position = r.ReadInt32();   // ALL_HEADERS: its first 4 bytes are its own total length
+            procedure = Encoding.Unicode.GetString(r.ReadBytes(r.ReadUInt16() * 2));
+            r.ReadUInt16();   // option flags
             while (r.BaseStream.Position < r.BaseStream.Length)
             {
                 Parameter p = new Parameter { Name = Encoding.Unicode.GetString(r.ReadBytes(r.ReadByte() * 2)) };
