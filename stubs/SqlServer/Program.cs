@@ -16,7 +16,7 @@ using System.Threading;
 using MySqlConnector;
 
 Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-string mariaDb = args.Length > 0 ? args[0] : "Server=localhost;Database=News;User ID=news;Password=news";
+string mariaDb = args[0];   // start.sh hands in the connection string
 TcpListener listener = new TcpListener(IPAddress.Loopback, 1433);
 listener.Start();
 Console.WriteLine("SQL Server stand-in listening on 127.0.0.1:1433, calling MariaDB");
@@ -31,6 +31,7 @@ class TdsSession
     const int PacketSize = 4096;
     static readonly byte[] Collation = { 0x04, 0x08, 0xD0, 0x00, 0x00 };   // Chinese_PRC: varchar in code page 936
     static readonly Encoding Gbk = Encoding.GetEncoding(936);
+    static readonly DateTime Epoch = new DateTime(1900, 1, 1);   // TDS datetime: days since, then 1/300 s
     readonly TcpClient client;
     readonly NetworkStream stream;
     readonly string mariaDb;
@@ -200,7 +201,7 @@ class TdsSession
         {
             case 0x26: return b.Length == 8 ? BitConverter.ToInt64(b) : BitConverter.ToInt32(b);
             case 0x68: return b[0] != 0;
-            case 0x6F: return new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(b, 0)).AddTicks(BitConverter.ToUInt32(b, 4) * 100000L / 3);
+            case 0x6F: return Epoch.AddDays(BitConverter.ToInt32(b, 0)).AddTicks(BitConverter.ToUInt32(b, 4) * 100000L / 3);
             case 0xE7: return Encoding.Unicode.GetString(b);
             case 0xA7: return Gbk.GetString(b);
             default: throw new NotSupportedException($"TDS parameter type 0x{type:X2} is not supported");
@@ -295,7 +296,7 @@ class TdsSession
             case 0x6F:
                 DateTime d = (DateTime)v;
                 b = new byte[8];
-                BitConverter.GetBytes((d.Date - new DateTime(1900, 1, 1)).Days).CopyTo(b, 0);
+                BitConverter.GetBytes((d.Date - Epoch).Days).CopyTo(b, 0);
                 BitConverter.GetBytes((uint)(d.TimeOfDay.Ticks * 3 / 100000)).CopyTo(b, 4);
                 break;
             default: b = (type == 0xA7 ? Gbk : Encoding.Unicode).GetBytes(Convert.ToString(v, CultureInfo.InvariantCulture)); break;
