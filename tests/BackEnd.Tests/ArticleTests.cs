@@ -65,6 +65,7 @@ namespace BackEnd.Tests
 
             articles.Delete(listed.ArticleId);
             Assert.Empty(articles.GetNewList(classId));
+            Assert.Null(articles.GetModel(listed.ArticleId).Title);
         }
 
         [Fact]

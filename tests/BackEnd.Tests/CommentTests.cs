@@ -22,6 +22,9 @@ namespace BackEnd.Tests
             Assert.Equal(title, listed.Title);
             Assert.Equal("读者", listed.Name);
             Assert.Equal("好文章", listed.Content);
+            Guid connection = Connections.Next();
+            comments.GetCommentList();
+            Assert.Equal(connection, Connections.Next());
 
             Assert.True(comments.DeleteComment(listed.CommentID));
             Assert.DoesNotContain(comments.GetCommentList(), c => c.CommentID == listed.CommentID);

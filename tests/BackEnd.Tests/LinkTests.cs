@@ -19,6 +19,9 @@ namespace BackEnd.Tests
             LinkData[] added = links.GetList().Where(l => l.LinkName.StartsWith(name)).ToArray();
             Assert.Equal(new[] { name + "b", name + "a" }, added.Select(l => l.LinkName));
             Assert.Equal("http://a.example/", added[1].LinkUrl);
+            Guid connection = Connections.Next();
+            links.GetList();
+            Assert.Equal(connection, Connections.Next());
 
             links.Delete(added[0].LinkId);
             Assert.Equal(new[] { name + "a" }, links.GetList().Where(l => l.LinkName.StartsWith(name)).Select(l => l.LinkName));

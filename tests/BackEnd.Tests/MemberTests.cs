@@ -26,6 +26,10 @@ namespace BackEnd.Tests
             Assert.Equal("张三", read.RealName);
             Assert.True(read.Sex);
             Assert.Equal(1, read.AddNum);
+            Guid connection = Connections.Next();
+            members.Validate(name, "secret");
+            members.GetModel(name);
+            Assert.Equal(connection, Connections.Next());
 
             member.Email = "b@example.com";
             member.Sex = false;

@@ -51,6 +51,7 @@ namespace DAL.Accessor
                 commentList.Add(comment);
 
             }
+            reader.Dispose();
             return commentList;
         }
 

@@ -47,6 +47,7 @@ namespace DAL.Accessor
                
                 linkDataList.Add(linkData);
             }
+            reader.Dispose();
             return linkDataList;
 
         }

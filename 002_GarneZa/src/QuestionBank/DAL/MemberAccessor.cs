@@ -18,10 +18,12 @@ namespace DAL.Accessor
             SqlDataReader reader = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "Member_Validate", parameters);
             if (reader.HasRows)
             {
+                reader.Dispose();
                 return true;
             }
             else
             {
+                reader.Dispose();
                 return false;
             }
 
@@ -55,6 +57,7 @@ namespace DAL.Accessor
                 memberData.Address = reader["Address"].ToString();
                 memberData.AddNum = int.Parse(reader["AddNum"].ToString());
             }
+            reader.Dispose();
             return memberData;
 
         }

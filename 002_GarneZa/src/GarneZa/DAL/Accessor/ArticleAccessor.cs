@@ -74,18 +74,20 @@ namespace DAL.Accessor
             paras[0].Value = articleId;
             ArticleData articleData = new ArticleData();
             SqlDataReader reader = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "Article_GetModel", paras);
-            reader.Read();
-            articleData.Title = reader["Title"].ToString();
-            articleData.Content = reader["Content"].ToString();
-            articleData.DateTime = DateTime.Parse(reader["DateTime"].ToString());
-            articleData.Hits = int.Parse(reader["Hits"].ToString());
-            articleData.MemberName = reader["MemberName"].ToString();
-            articleData.ClassName = reader["ClassName"].ToString();
-            articleData.TitleImg = reader["TitleImg"].ToString();
-            articleData.ImgNews = bool.Parse(reader["ImgNews"].ToString());
-            articleData.HeadLine = bool.Parse(reader["HeadLine"].ToString());
-            articleData.ClassId = int.Parse(reader["ClassId"].ToString());
-            articleData.Topicid = int.Parse(reader["TopicId"].ToString());
+            if (reader.Read())
+            {
+                articleData.Title = reader["Title"].ToString();
+                articleData.Content = reader["Content"].ToString();
+                articleData.DateTime = DateTime.Parse(reader["DateTime"].ToString());
+                articleData.Hits = int.Parse(reader["Hits"].ToString());
+                articleData.MemberName = reader["MemberName"].ToString();
+                articleData.ClassName = reader["ClassName"].ToString();
+                articleData.TitleImg = reader["TitleImg"].ToString();
+                articleData.ImgNews = bool.Parse(reader["ImgNews"].ToString());
+                articleData.HeadLine = bool.Parse(reader["HeadLine"].ToString());
+                articleData.ClassId = int.Parse(reader["ClassId"].ToString());
+                articleData.Topicid = int.Parse(reader["TopicId"].ToString());
+            }
             reader.Dispose();
             return articleData;
         }
