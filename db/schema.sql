@@ -1,5 +1,5 @@
 -- MariaDB schema of the news site: the tables and every stored procedure that the accessors in
--- 002_GarneZa call, under the names and parameter names they use. Loaded by start.sh into the database News.
+-- DAL call, under the names and parameter names they use. Loaded by start.sh into the database News.
 -- A parameter named like a column hides that column in a procedure's body, so the columns are qualified.
 
 CREATE TABLE Class (
