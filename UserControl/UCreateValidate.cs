@@ -14,33 +14,33 @@ namespace UserControl
         /// <returns>UValidate</returns>
         public static UValidate CreateValidateImage(int stringCount)
         {
-            string stringstr = CreateStringCode(stringCount);
-            int imageWidth = stringstr.Length * 14;                                                     //计算验证码图片的宽度
+            string code = CreateStringCode(stringCount);
+            int imageWidth = code.Length * 14;                                                     //计算验证码图片的宽度
             Bitmap image = new Bitmap(imageWidth, 25);                                           //定义验证码图片的长度和宽度
             Graphics g = Graphics.FromImage(image);
             Font font = new Font("Arial", 12, (FontStyle.Bold));                       //验证码要显示的字体
             Brush brush = new SolidBrush(Color.White);                                 //验证码字体的颜色
             g.Clear(Color.DarkSeaGreen);                                                       //把画布背景颜色设置为DarkSeaGreen
-            g.DrawString(stringstr, font, brush, new PointF(3, 3));                                   //画验证字的图
+            g.DrawString(code, font, brush, new PointF(3, 3));                                   //画验证字的图
             Pen pen = new Pen(Color.YellowGreen, 0);                                               //生成线条的颜色，和宽度   
             Random random = new Random(unchecked((int)DateTime.Now.Ticks));             //生成4条线条
             for (int i = 0; i < 4; i++)
             {
-                int testCount = random.Next(image.Height);
-                g.DrawLine(pen, 0, testCount, image.Width, testCount);
+                int lineY = random.Next(image.Height);
+                g.DrawLine(pen, 0, lineY, image.Width, lineY);
             }
             g.Dispose();
             UValidate validate = new UValidate();
-            validate.Code = stringstr;
+            validate.Code = code;
             validate.ValidateImage = image;
             return validate;
         }
         /// <summary>
         /// 生成指定位数的字符
         /// </summary>
-        /// <param name="stringCode">随机生成数的个数</param>
+        /// <param name="stringCount">随机生成数的个数</param>
         /// <returns>str</returns>
-        private static string CreateStringCode(int stringCode)
+        private static string CreateStringCode(int stringCount)
         {
             string str = "";
             string val = "0,1,2,3,4,5,6,7,8,9,A,B,C,D,E,F,G,H,J,K,L,M,N,O,P,Q,R,S,T,U,V,W,X,Y,Z";
@@ -48,12 +48,12 @@ namespace UserControl
             int num = -1;
             using (RandomNumberGenerator rd = RandomNumberGenerator.Create())
             {
-                for (int i = 0; i < stringCode; i++)
+                for (int i = 0; i < stringCount; i++)
                 {
                     int ran = NextIndex(rd, arr.Length);
                     if (num == ran)
                     {
-                        CreateStringCode(stringCode);
+                        CreateStringCode(stringCount);
                     }
                     num = ran;
                     str += arr[ran];
