@@ -22,7 +22,7 @@ namespace DAL.Accessor
             while (reader.Read())
             {
                 ArticleData articleData = new ArticleData();
-                articleData.ArticleId = int.Parse(reader["ARticleId"].ToString());
+                articleData.ArticleId = int.Parse(reader["ArticleId"].ToString());
                 articleData.Title = reader["Title"].ToString();
                 articleData.DateTime = DateTime.Parse(reader["DateTime"].ToString());
                 articleData.ClassName = reader["ClassName"].ToString();
@@ -53,7 +53,7 @@ namespace DAL.Accessor
             while (reader.Read())
             {
                 ArticleData articleData = new ArticleData();
-                articleData.ArticleId = int.Parse(reader["ARticleId"].ToString());
+                articleData.ArticleId = int.Parse(reader["ArticleId"].ToString());
                 articleData.Title = reader["Title"].ToString();
                 articleData.DateTime = DateTime.Parse(reader["DateTime"].ToString());
                 articleData.ClassName = reader["ClassName"].ToString();
@@ -138,7 +138,7 @@ namespace DAL.Accessor
             while (reader.Read())
             {
                 ArticleData articleData = new ArticleData();
-                articleData.ArticleId = int.Parse(reader["ARticleId"].ToString());
+                articleData.ArticleId = int.Parse(reader["ArticleId"].ToString());
                 articleData.Title = reader["Title"].ToString();
                 articleData.DateTime = DateTime.Parse(reader["DateTime"].ToString());
                 articleData.ClassName = reader["ClassName"].ToString();
@@ -238,7 +238,7 @@ namespace DAL.Accessor
             while (reader.Read())
             {
                 ArticleData articleData = new ArticleData();
-                articleData.ArticleId = int.Parse(reader["ARticleId"].ToString());
+                articleData.ArticleId = int.Parse(reader["ArticleId"].ToString());
                 articleData.Title = reader["Title"].ToString();
                 articleData.DateTime = DateTime.Parse(reader["DateTime"].ToString());
                 articleData.ClassName = reader["ClassName"].ToString();
