@@ -27,20 +27,17 @@ namespace BLL.System
 
         public void Add(ArticleData articleData)
         {
-            DAL.Accessor.ArticleAccessor aa = new DAL.Accessor.ArticleAccessor();
-            aa.Add(articleData);
+            new DAL.Accessor.ArticleAccessor().Add(articleData);
         }
 
         public void Update(ArticleData articleData)
         {
-            DAL.Accessor.ArticleAccessor aa = new DAL.Accessor.ArticleAccessor();
-            aa.Update(articleData);
+            new DAL.Accessor.ArticleAccessor().Update(articleData);
         }
 
         public void Delete(int id)
         {
-            DAL.Accessor.ArticleAccessor aa = new DAL.Accessor.ArticleAccessor();
-            aa.Delete(id);
+            new DAL.Accessor.ArticleAccessor().Delete(id);
         }
 
         public List <ArticleData> GetImgNews (int num)

@@ -17,20 +17,17 @@ namespace BLL.System
 
         public void Add(BulletinData bulletinData)
         {
-            DAL.Accessor.BulletinAccessor ba = new DAL.Accessor.BulletinAccessor();
-            ba.Add(bulletinData);
+            new DAL.Accessor.BulletinAccessor().Add(bulletinData);
         }
 
         public void Update(BulletinData bulletinData)
         {
-            DAL.Accessor.BulletinAccessor ba = new DAL.Accessor.BulletinAccessor();
-            ba.Update(bulletinData);
+            new DAL.Accessor.BulletinAccessor().Update(bulletinData);
         }
 
         public void Delete(int id)
         {
-            DAL.Accessor.BulletinAccessor ba = new DAL.Accessor.BulletinAccessor();
-            ba.Delete(id);
+            new DAL.Accessor.BulletinAccessor().Delete(id);
         }
     }
 }

@@ -7,8 +7,7 @@ namespace BLL.System
     {
         public void Add(LinkData linkData)
         {
-            DAL.Accessor.LinkAccessor la = new DAL.Accessor.LinkAccessor();
-            la.Add(linkData);
+            new DAL.Accessor.LinkAccessor().Add(linkData);
         }
 
         public List<LinkData> GetList()
@@ -18,8 +17,7 @@ namespace BLL.System
 
         public void Delete(int id)
         {
-            DAL.Accessor.LinkAccessor la = new DAL.Accessor.LinkAccessor();
-            la.Delete(id);
+            new DAL.Accessor.LinkAccessor().Delete(id);
         }
     }
 }

@@ -16,14 +16,12 @@ namespace BLL.System
 
         public void Add(MemberData memberData)
         {            
-            DAL.Accessor.MemberAccessor ma = new DAL.Accessor.MemberAccessor();
-            ma.Add(memberData);
+            new DAL.Accessor.MemberAccessor().Add(memberData);
         }
 
         public void Update(MemberData memberData)
         {
-            DAL.Accessor.MemberAccessor ma = new DAL.Accessor.MemberAccessor();
-            ma.UpdateMember(memberData); 
+            new DAL.Accessor.MemberAccessor().UpdateMember(memberData); 
         }
 
         public int GetMemberNum()
