@@ -258,8 +258,7 @@ namespace DAL.Accessor
             using (SqlConnection conn = new SqlConnection())
             {
                 conn.ConnectionString = SqlHelper.ConnectionStringLocalTransaction;
-                int count = int.Parse(SqlHelper.ExecuteScalar(conn, CommandType.StoredProcedure, "Article_GetCount").ToString());
-                return count;
+                return int.Parse(SqlHelper.ExecuteScalar(conn, CommandType.StoredProcedure, "Article_GetCount").ToString());
             }
         }
 
@@ -272,8 +271,7 @@ namespace DAL.Accessor
             using (SqlConnection conn = new SqlConnection())
             {
                 conn.ConnectionString = SqlHelper.ConnectionStringLocalTransaction;
-                int count = int.Parse(SqlHelper.ExecuteScalar(conn, CommandType.StoredProcedure, "Article_GetImgCount").ToString());
-                return count;
+                return int.Parse(SqlHelper.ExecuteScalar(conn, CommandType.StoredProcedure, "Article_GetImgCount").ToString());
             }
         }
 
@@ -286,8 +284,7 @@ namespace DAL.Accessor
             using (SqlConnection conn = new SqlConnection())
             {
                 conn.ConnectionString = SqlHelper.ConnectionStringLocalTransaction;
-                int count = int.Parse(SqlHelper.ExecuteScalar(conn, CommandType.StoredProcedure, "Article_GetHeadCount").ToString());
-                return count;
+                return int.Parse(SqlHelper.ExecuteScalar(conn, CommandType.StoredProcedure, "Article_GetHeadCount").ToString());
             }
         }
 

@@ -159,8 +159,7 @@ namespace DAL.Accessor
             using (SqlConnection connection = new SqlConnection())
             {
                connection.ConnectionString = SqlHelper.ConnectionStringLocalTransaction;
-               int num =int.Parse(  SqlHelper.ExecuteScalar(connection, CommandType.StoredProcedure, "Member_GetCount", null).ToString());
-              return num;
+               return int.Parse(  SqlHelper.ExecuteScalar(connection, CommandType.StoredProcedure, "Member_GetCount", null).ToString());
                
             }
 

@@ -16,8 +16,7 @@ namespace DAL.Accessor
             using (SqlConnection conn = new SqlConnection())
             {
                 conn.ConnectionString = SqlHelper.ConnectionStringLocalTransaction;
-                int n = int.Parse(SqlHelper.ExecuteScalar(conn,CommandType.StoredProcedure, "Topic_GetCount").ToString());
-                 return n;
+                return int.Parse(SqlHelper.ExecuteScalar(conn,CommandType.StoredProcedure, "Topic_GetCount").ToString());
             }
         }
         /// <summary>
