@@ -25,14 +25,7 @@ namespace DAL.Accessor
         /// <returns></returns>
         public SqlDataReader GetList()
         {
-            SqlDataReader reader;
-            using (SqlConnection conn = new SqlConnection())
-            {
-                conn.ConnectionString = SqlHelper.ConnectionStringLocalTransaction;
-                reader = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "Topic_GetList");
-              
-            }
-            return reader;
+            return SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "Topic_GetList");
         }
     }
 }
